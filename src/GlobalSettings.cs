@@ -1,0 +1,10 @@
+namespace Renbevel.Mobile
+{
+    public class GlobalSettings
+    {
+        /// <summary>
+        /// Root address for API calls; it has no trailing slash.
+        /// </summary>
+        public const string BaseUrl = "https://admin.distributor.example/api";
+    }
+}
