@@ -5,6 +5,6 @@ namespace Renbevel.Mobile
         /// <summary>
         /// Root address for API calls; it has no trailing slash.
         /// </summary>
-        public const string BaseUrl = "https://admin.distributor.example/api";
+        public static string BaseUrl = "https://admin.distributor.example/api";
     }
 }

@@ -46,5 +46,6 @@ namespace Renbevel.Mobile.Entities
         /// Latitude or Longitude.
         /// </summary>
         public FormattablePoint Coordinates => new FormattablePoint(Latitude, Longitude);
+        public string CityStateZip => $"{City}, {State} {Zip}";
     }
 }

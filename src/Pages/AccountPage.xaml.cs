@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Renbevel.Mobile.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms.Maps;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace Renbevel.Mobile.Pages
 {

@@ -1,0 +1,9 @@
+namespace Renbevel.Mobile.Enumerations
+{
+    public enum SearchFilter
+    {
+        Any = 0,
+        OnSite = 1,
+        Store = 2
+    }
+}
