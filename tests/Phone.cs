@@ -21,10 +21,17 @@ namespace Renbevel.Mobile.Tests
     {
         public static readonly Lazy<string> ApiUrl = new Lazy<string>(() => Api.Program.Start("http://127.0.0.1:0").Urls.First() + "/api");
 
+        static PhonePlatform.MainThread mainThread;
+
         public static Page Current => (Application.Current.MainPage as NavigationPage)?.CurrentPage;
 
+        /// <summary>
+        /// Starts the app with the test's thread as its main thread; Until runs the work posted
+        /// to it.
+        /// </summary>
         public static HomeViewModel Start()
         {
+            SynchronizationContext.SetSynchronizationContext(mainThread = new PhonePlatform.MainThread());
             PhonePlatform.Start(ApiUrl.Value);
             return Shows<HomeViewModel>(home => home.ProductTypes.Any() && !home.IsBusy);
         }
@@ -40,10 +47,11 @@ namespace Renbevel.Mobile.Tests
 
         public static void Until(Func<bool> condition)
         {
-            for (var waited = 0; !condition(); waited += 20)
+            var timeout = DateTime.Now.AddSeconds(10);
+            while (!condition())
             {
-                Assert.True(waited < 10000, "The screen did not get there in 10 s.");
-                Thread.Sleep(20);
+                Assert.True(DateTime.Now < timeout, "The screen did not get there in 10 s.");
+                mainThread.RunNext(20);
             }
         }
 

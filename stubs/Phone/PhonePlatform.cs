@@ -2,6 +2,7 @@
 // set, and the part of a renderer that the shared code relies on: each page shown is made live
 // and gets Appearing and Disappearing as it is shown, pushed and popped. Nothing is drawn.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -16,8 +17,8 @@ namespace Renbevel.Phone
     public static class PhonePlatform
     {
         /// <summary>
-        /// Starts the app as the phone does, against the API below baseUrl. Work that Forms
-        /// hands to the main thread goes to the caller's synchronization context.
+        /// Starts the app as the phone does, against the API below baseUrl, on the caller's
+        /// thread, whose synchronization context is taken as the main thread.
         /// </summary>
         public static App Start(string baseUrl)
         {
@@ -60,6 +61,25 @@ namespace Renbevel.Phone
             if (page is NavigationPage navigationPage)
                 navigationPage.CurrentPage.IsPlatformEnabled = true;
             page.SendAppearing();
+        }
+
+        /// <summary>
+        /// The phone's main thread: work posted to it runs one piece at a time wherever RunNext
+        /// is called.
+        /// </summary>
+        public sealed class MainThread : SynchronizationContext
+        {
+            readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback callback, object state) => work.Add(() => callback(state));
+
+            public bool RunNext(int millisecondsTimeout)
+            {
+                if (!work.TryTake(out var next, millisecondsTimeout))
+                    return false;
+                next();
+                return true;
+            }
         }
 
         class SystemResourcesProvider : ISystemResourcesProvider

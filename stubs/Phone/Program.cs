@@ -2,7 +2,6 @@
 // that is showing as text, and takes taps, typed text, the back button and answers to dialogs
 // from the console.
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -17,19 +16,19 @@ namespace Renbevel.Phone
     static class Program
     {
         const string Loading = "(loading...)";
-        static readonly BlockingCollection<Action> mainThread = new BlockingCollection<Action>();
+        static readonly PhonePlatform.MainThread mainThread = new PhonePlatform.MainThread();
         static readonly List<Action<string>> actions = new List<Action<string>>();
         static Action<string> openDialog;
         static string lastScreen;
 
         static void Main(string[] args)
         {
-            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
+            SynchronizationContext.SetSynchronizationContext(mainThread);
             MessagingCenter.Subscribe<Page, AlertArguments>(mainThread, Page.AlertSignalName, (page, alert) => ShowAlert(alert));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(mainThread, Page.ActionSheetSignalName, (page, sheet) => ShowActionSheet(sheet));
             Console.WriteLine("Type the number of a [n] item to tap it, 'n text' to type or choose, 'back', Enter to redraw, 'q' to quit.");
 
-            mainThread.Add(() => PhonePlatform.Start(args.Length > 0 ? args[0] : GlobalSettings.BaseUrl));
+            mainThread.Post(_ => PhonePlatform.Start(args.Length > 0 ? args[0] : GlobalSettings.BaseUrl), null);
             new Thread(ReadInput) { IsBackground = true }.Start();
             RunMainLoop();
         }
@@ -40,36 +39,45 @@ namespace Renbevel.Phone
             var idleTicks = 0;
             while (true)
             {
-                if (mainThread.TryTake(out var work, 100))
+                var ran = true;
+                try
                 {
-                    try
-                    {
-                        work();
-                    }
-                    catch (Xamarin.Essentials.NotImplementedInReferenceAssemblyException)
-                    {
-                        Console.WriteLine("(phone) this stand-in has no browser, dialer or map app for Xamarin.Essentials to open.");
-                    }
-                    catch (Exception ex)
-                    {
-                        Console.WriteLine($"(phone) {ex.GetType().Name}: {ex.Message}");
-                    }
+                    ran = mainThread.RunNext(100);
+                }
+                catch (Xamarin.Essentials.NotImplementedInReferenceAssemblyException)
+                {
+                    Console.WriteLine("(phone) this stand-in has no browser, dialer or map app for Xamarin.Essentials to open.");
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine($"(phone) {ex.GetType().Name}: {ex.Message}");
+                }
+
+                if (ran)
+                {
                     changed = true;
                     idleTicks = 0;
                 }
                 else if (changed && openDialog == null)
                 {
-                    // A screen that is still loading is printed once it has loaded, or after 3 s.
-                    var screen = DescribeScreen();
-                    if (!screen.Contains(Loading) || ++idleTicks > 30)
-                    {
-                        if (screen != lastScreen)
-                            Console.Write(screen);
-                        lastScreen = screen;
-                        changed = false;
-                    }
+                    changed = !PrintScreen(++idleTicks);
                 }
             }
+        }
+
+        /// <summary>
+        /// Prints the screen if it changed; one that is still loading waits until it has loaded,
+        /// or for 3 s. Says whether the screen is up to date.
+        /// </summary>
+        static bool PrintScreen(int idleTicks)
+        {
+            var screen = DescribeScreen();
+            if (screen.Contains(Loading) && idleTicks <= 30)
+                return false;
+            if (screen != lastScreen)
+                Console.Write(screen);
+            lastScreen = screen;
+            return true;
         }
 
         static void ReadInput()
@@ -78,9 +86,9 @@ namespace Renbevel.Phone
             while ((line = Console.ReadLine()) != null)
             {
                 var command = line.Trim();
-                mainThread.Add(() => Handle(command));
+                mainThread.Post(_ => Handle(command), null);
             }
-            mainThread.Add(() => Environment.Exit(0));
+            mainThread.Post(_ => Environment.Exit(0), null);
         }
 
         static void Handle(string command)
@@ -213,11 +221,6 @@ namespace Renbevel.Phone
             if (element is ViewCell cell)
                 return Texts(cell.View);
             return ((IElementController)element).LogicalChildren.SelectMany(Texts);
-        }
-
-        class MainThreadContext : SynchronizationContext
-        {
-            public override void Post(SendOrPostCallback callback, object state) => mainThread.Add(() => callback(state));
         }
     }
 }
