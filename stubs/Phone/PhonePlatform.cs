@@ -18,7 +18,7 @@ namespace Renbevel.Phone
     {
         /// <summary>
         /// Starts the app as the phone does, against the API below baseUrl, on the caller's
-        /// thread, whose synchronization context is taken as the main thread.
+        /// thread, whose synchronization context (a MainThread) is taken as the main thread.
         /// </summary>
         public static App Start(string baseUrl)
         {
@@ -96,17 +96,11 @@ namespace Renbevel.Phone
                 this.mainThread = mainThread;
             }
 
-            public bool IsInvokeRequired => mainThread != null && SynchronizationContext.Current != mainThread;
+            public bool IsInvokeRequired => SynchronizationContext.Current != mainThread;
             public OSAppTheme RequestedTheme => OSAppTheme.Light;
             public string RuntimePlatform => "Phone";
 
-            public void BeginInvokeOnMainThread(Action action)
-            {
-                if (mainThread == null)
-                    action();
-                else
-                    mainThread.Post(_ => action(), null);
-            }
+            public void BeginInvokeOnMainThread(Action action) => mainThread.Post(_ => action(), null);
 
             public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies()
                 .Append(typeof(Xamarin.Forms.Xaml.Extensions).Assembly).Distinct().ToArray();
