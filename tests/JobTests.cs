@@ -23,6 +23,17 @@ namespace Renbevel.Mobile.Tests
         }
 
         [Fact]
+        public void Home_stops_loading_and_shows_the_alert_when_the_types_cannot_load()
+        {
+            using var dialogs = new Dialogs();
+
+            var home = Start("/missing");
+
+            Assert.Empty(home.ProductTypes);
+            Assert.Equal(new[] { "Unable to load product types at this time." }, dialogs.Alerts);
+        }
+
+        [Fact]
         public void Tapping_a_type_lists_its_products_in_alternating_rows()
         {
             var products = OpenProducts("Beer");

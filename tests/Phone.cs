@@ -29,11 +29,11 @@ namespace Renbevel.Mobile.Tests
         /// Starts the app with the test's thread as its main thread; Until runs the work posted
         /// to it.
         /// </summary>
-        public static HomeViewModel Start()
+        public static HomeViewModel Start(string apiPath = "")
         {
             SynchronizationContext.SetSynchronizationContext(mainThread = new PhonePlatform.MainThread());
-            PhonePlatform.Start(ApiUrl.Value);
-            return Shows<HomeViewModel>(home => home.ProductTypes.Any() && !home.IsBusy);
+            PhonePlatform.Start(ApiUrl.Value + apiPath);
+            return Shows<HomeViewModel>(home => !home.IsBusy);
         }
 
         /// <summary>

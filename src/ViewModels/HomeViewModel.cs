@@ -64,12 +64,19 @@ namespace Renbevel.Mobile.ViewModels
             {
                 IsBusy = true;
 
-                // An exception here escapes the method, and IsBusy is then left true.
-                var productTypes = await productService.GetProductTypes();
-
-                foreach (var productType in productTypes)
+                try
                 {
-                    ProductTypes.Add(productType);
+                    var productTypes = await productService.GetProductTypes();
+
+                    foreach (var productType in productTypes)
+                    {
+                        ProductTypes.Add(productType);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Crashes.TrackError(ex);
+                    await UserDialogs.Instance.AlertAsync("Unable to load product types at this time.");
                 }
 
                 IsBusy = false;
