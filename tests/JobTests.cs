@@ -186,6 +186,10 @@ namespace Renbevel.Mobile.Tests
 
             Assert.Equal(new[] { "Unable to load accounts at this time." }, dialogs.Alerts);
             Assert.Null(((AccountsViewModel)Current.BindingContext).Accounts);
+            dialogs.Choice = "Store";
+            Toolbar("Filter");
+            Settle();
+            Assert.Equal("Stores", Current.Title);
         }
     }
 }

@@ -55,6 +55,14 @@ namespace Renbevel.Mobile.Tests
             }
         }
 
+        /// <summary>
+        /// Runs the work posted to the main thread until none is left.
+        /// </summary>
+        public static void Settle()
+        {
+            while (mainThread.RunNext(20)) { }
+        }
+
         public static T Find<T>(Element element) where T : Element => FindAll<T>(element).FirstOrDefault();
 
         public static IEnumerable<T> FindAll<T>(Element element) where T : Element

@@ -128,9 +128,8 @@ namespace Renbevel.Mobile.ViewModels
                 return;
             }
             Title = onsite.Value ? "Restaurants & Bars" : "Stores";
-            // Accounts must already be set; before a successful load it is null and this line
-            // would throw.
-            var filteredAccounts = Accounts.Where(p => p.OnSite == onsite.Value).ToObservableCollection();
+            // Accounts is null until a search has loaded, and then so is the filtered list.
+            var filteredAccounts = Accounts?.Where(p => p.OnSite == onsite.Value).ToObservableCollection();
             FilteredAccounts = filteredAccounts;
         }
 
