@@ -1,4 +1,7 @@
 using System.Linq;
+using Renbevel.Mobile.Entities;
+using Renbevel.Mobile.Helpers;
+using Renbevel.Mobile.Interfaces;
 using Renbevel.Mobile.Pages;
 using Renbevel.Mobile.ViewModels;
 using Xamarin.Forms;
@@ -155,6 +158,21 @@ namespace Renbevel.Mobile.Tests
             Assert.Equal(-93.261, pin.Position.Longitude, 4);
             Assert.Equal(pin.Position, map.VisibleRegion.Center);
             Assert.Equal(new[] { "Bayou Gold Lager", "Pelican Light", "Orchard Row Dry" }, Names(account.Products));
+        }
+
+        [Fact]
+        public void A_place_without_coordinates_opens_with_no_pin_and_directions_show_the_alert()
+        {
+            Start();
+            ViewModelLocator.Resolve<INavigationService>().NavigateToAsync<AccountViewModel>(new Account { Id = "A300", Name = "Fort Road Package Store" });
+            Shows<AccountViewModel>(a => a.Products != null && !a.IsBusy);
+            using var dialogs = new Dialogs();
+
+            Assert.Empty(Find<Map>(Current).Pins);
+            FindAll<Button>(Current).Single(b => b.Text == "Directions").SendClicked();
+            Settle();
+
+            Assert.Equal(new[] { "Directions are not available for this location." }, dialogs.Alerts);
         }
 
         [Fact]

@@ -31,7 +31,7 @@ namespace Renbevel.Mobile.Pages
 
         private void SetLocation()
         {
-            if (this.BindingContext is AccountViewModel vm)
+            if (this.BindingContext is AccountViewModel vm && vm.Account.Latitude != null && vm.Account.Longitude != null)
             {
                 Location coordinates = new Location((double)vm.Account.Latitude, (double)vm.Account.Longitude);
 

@@ -57,10 +57,16 @@ namespace Renbevel.Mobile.ViewModels
         }
 
         /// <summary>
-        /// Both coordinates must have values; calling .Value on a null coordinate throws.
+        /// A location without both coordinates has no point to give directions to.
         /// </summary>
         async System.Threading.Tasks.Task Navigate()
         {
+            if (Account.Latitude == null || Account.Longitude == null)
+            {
+                await UserDialogs.Instance.AlertAsync("Directions are not available for this location.");
+                return;
+            }
+
             var location = new Location(Account.Latitude.Value, Account.Longitude.Value);
             var options = new MapLaunchOptions { Name = Account.Name, NavigationMode = NavigationMode.Driving };
 
