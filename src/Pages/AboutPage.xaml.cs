@@ -52,6 +52,7 @@ namespace Renbevel.Mobile.Pages
                 Address = "300 Example St., Leesville, LA 71446"
             };
 
+            AboutMap.Pins.Clear();
             AboutMap.Pins.Add(lakeCharlesPin);
             AboutMap.Pins.Add(alexandriaPin);
             AboutMap.Pins.Add(leesvillePin);

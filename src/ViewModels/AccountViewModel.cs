@@ -99,6 +99,7 @@ namespace Renbevel.Mobile.ViewModels
                 catch (Exception ex)
                 {
                     Crashes.TrackError(ex);
+                    await UserDialogs.Instance.AlertAsync("Unable to load products at this time.");
                 }
 
                 IsBusy = false;
