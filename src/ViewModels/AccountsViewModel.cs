@@ -129,8 +129,7 @@ namespace Renbevel.Mobile.ViewModels
             }
             Title = onsite.Value ? "Restaurants & Bars" : "Stores";
             // Accounts is null until a search has loaded, and then so is the filtered list.
-            var filteredAccounts = Accounts?.Where(p => p.OnSite == onsite.Value).ToObservableCollection();
-            FilteredAccounts = filteredAccounts;
+            FilteredAccounts = Accounts?.Where(p => p.OnSite == onsite.Value).ToObservableCollection();
         }
 
         async System.Threading.Tasks.Task FilterAccounts()
