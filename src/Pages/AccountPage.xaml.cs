@@ -35,7 +35,7 @@ namespace Renbevel.Mobile.Pages
             {
                 Location coordinates = new Location((double)vm.Account.Latitude, (double)vm.Account.Longitude);
 
-                Pin AccountPin = new Pin
+                Pin accountPin = new Pin
                 {
                     Type = PinType.Place,
                     Position = new Position(coordinates.Latitude, coordinates.Longitude),
@@ -43,7 +43,7 @@ namespace Renbevel.Mobile.Pages
                     Address = $"{vm.Account.Address}, {vm.Account.CityStateZip}"
                 };
 
-                this.AccountMap.Pins.Add(AccountPin);
+                this.AccountMap.Pins.Add(accountPin);
 
                 // Centres the map on the pin with a 0.1-mile radius, about 161 metres.
                 if (coordinates != null)
