@@ -24,14 +24,10 @@ namespace Renbevel.Mobile.Pages
         /// </summary>
         private void SetLocation()
         {
-            var lakeCharles = new Xamarin.Essentials.Location(30.227506637573242, -93.16622161865234);
-            var alexandria = new Xamarin.Essentials.Location(31.274747848510742, -92.44954681396484);
-            var leesville = new Xamarin.Essentials.Location(31.127531051635742, -93.26814270019531);
-
             var lakeCharlesPin = new Pin()
             {
                 Type = PinType.Place,
-                Position = new Position(lakeCharles.Latitude, lakeCharles.Longitude),
+                Position = new Position(30.227506637573242, -93.16622161865234),
                 Label = "Lake Charles",
                 Address = "100 Example St., Lake Charles, LA 70601"
             };
@@ -39,7 +35,7 @@ namespace Renbevel.Mobile.Pages
             var alexandriaPin = new Pin()
             {
                 Type = PinType.Place,
-                Position = new Position(alexandria.Latitude, alexandria.Longitude),
+                Position = new Position(31.274747848510742, -92.44954681396484),
                 Label = "Alexandria",
                 Address = "200 Example St., Alexandria, LA 71301"
             };
@@ -47,7 +43,7 @@ namespace Renbevel.Mobile.Pages
             var leesvillePin = new Pin()
             {
                 Type = PinType.Place,
-                Position = new Position(leesville.Latitude, leesville.Longitude),
+                Position = new Position(31.127531051635742, -93.26814270019531),
                 Label = "Leesville",
                 Address = "300 Example St., Leesville, LA 71446"
             };
