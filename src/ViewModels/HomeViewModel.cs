@@ -44,7 +44,7 @@ namespace Renbevel.Mobile.ViewModels
         /// External mode opens the link outside the app, unlike the in-app browser used for the
         /// website.
         /// </summary>
-        async System.Threading.Tasks.Task NavigateToSocial(string uri)
+        async Task NavigateToSocial(string uri)
         {
             await Browser.OpenAsync(uri, new BrowserLaunchOptions
             {
